@@ -9,20 +9,20 @@ namespace UnityEngine
         // One frame in Unity's order; time moves on at its end and one-frame input clears.
         public static void Frame()
         {
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
+            foreach (MonoBehaviour behaviour in GameObject.All<MonoBehaviour>().Where(b => !b.started))
             {
                 behaviour.started = true;
                 behaviour.Send("Start");
             }
-            foreach (MonoBehaviour behaviour in Behaviours()) behaviour.Send("FixedUpdate");
+            foreach (MonoBehaviour behaviour in GameObject.All<MonoBehaviour>()) behaviour.Send("FixedUpdate");
             Physics2D.Simulate();
-            Camera camera = Object.FindFirstObjectByType<Camera>();
-            if (Input.GetMouseButtonDown(0) && camera != null)
+            Camera camera = Input.GetMouseButtonDown(0) ? Object.FindFirstObjectByType<Camera>() : null;
+            if (camera != null)
             {
                 Collider2D clicked = Physics2D.Raycast(camera.ScreenToWorldPoint(Input.mousePosition), Vector2.zero).collider;
                 if (clicked != null) clicked.gameObject.Send("OnMouseDown");
             }
-            foreach (MonoBehaviour behaviour in Behaviours()) behaviour.Send("Update");
+            foreach (MonoBehaviour behaviour in GameObject.All<MonoBehaviour>()) behaviour.Send("Update");
             foreach (Coroutine coroutine in MonoBehaviour.coroutines.ToArray())
                 if (MonoBehaviour.coroutines.Contains(coroutine) && !coroutine.Step()) MonoBehaviour.coroutines.Remove(coroutine);
             Time.time += Time.deltaTime;
@@ -37,11 +37,6 @@ namespace UnityEngine
             Physics2D.Clear();
             Input.Clear();
             Time.time = 0f;
-        }
-
-        static MonoBehaviour[] Behaviours()
-        {
-            return GameObject.scene.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
         }
     }
 }

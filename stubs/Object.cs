@@ -39,7 +39,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 GameObject.scene.Remove(go);
-                foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToArray()) behaviour.Send("OnDestroy");
+                go.Send("OnDestroy");
                 foreach (Component component in go.components) component.destroyed = true;
             }
             else if (obj is Component component)
@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public static T FindFirstObjectByType<T>() where T : Object
         {
-            return GameObject.scene.SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+            return GameObject.All<T>().FirstOrDefault();
         }
     }
 
@@ -73,6 +73,7 @@ namespace UnityEngine
             if (inScene) scene.Add(this);
         }
 
+        internal static T[] All<T>() => scene.SelectMany(go => go.components).OfType<T>().ToArray();
         public T AddComponent<T>() where T : Component, new() => Attach(new T());
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
