@@ -47,5 +47,7 @@ public class CameraFollow : MonoBehaviour
             canvas.alpha = Mathf.Lerp(0f, 1f, t / duration);
             yield return null;
         }
+        // A zero duration skips the loop and goes black at once.
+        canvas.alpha = 1f;
     }
 }
