@@ -130,11 +130,9 @@ public static class Program
         SetSerialized(sample, "dropdownWithoutPlaceholder", withoutPlaceholder);
         SetSerialized(sample, "dropdownWithPlaceholder", withPlaceholder);
 
-        // The player's box sits just above its feet pivot, so PlayerMovement's downward ray starts
-        // outside it. SceneTransition goes on last: in a reloaded scene it destroys this copy.
+        // SceneTransition goes on last: in a reloaded scene it destroys this copy.
         GameObject player = Box("Player", 0f, 1f, 1f, 1.8f, false);
         player.tag = "Player";
-        player.GetComponent<Collider2D>().offset = new Vector2(0f, 1f);
         player.AddComponent<Rigidbody2D>();
         Animator animator = player.AddComponent<Animator>();
         animator.runtimeAnimatorController = new RuntimeAnimatorController

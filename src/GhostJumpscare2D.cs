@@ -58,11 +58,13 @@ public class GhostJumpscare2D : MonoBehaviour
             // Keeps vertical velocity so gravity still applies; only the horizontal speed is
             // forced.
             rb.linearVelocity = new Vector2(direction * speed, rb.linearVelocity.y);
-            while (moved < travelDistance)
+            // Measured from actual position; a blocked or slowed ghost stops after twice the time
+            // the whole distance takes.
+            float elapsed = 0f;
+            while (moved < travelDistance && elapsed < 2f * travelDistance / speed)
             {
-                // Measured from actual position, so a blocked ghost that never covers
-                // travelDistance stays in this loop.
                 moved = Mathf.Abs(transform.position.x - startPos.x);
+                elapsed += Time.deltaTime;
                 yield return null;
             }
             rb.linearVelocity = Vector2.zero;

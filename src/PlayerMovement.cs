@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class PlayerMovement : MonoBehaviour
@@ -28,9 +29,9 @@ public class PlayerMovement : MonoBehaviour
     {
         Vector2 newPos = rb.position + moveInput * speed * Time.fixedDeltaTime;
 
-        // Casts from the pivot; if the player's own collider is hit first, the Floor tag test
-        // fails and no snap happens.
-        RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down, 50f);
+        // Casts from the pivot; the player's own collider and any trigger it stands in are hit
+        // first, so the nearest Floor hit is taken.
+        RaycastHit2D hit = Physics2D.RaycastAll(transform.position, Vector2.down, 50f).FirstOrDefault(h => h.collider.CompareTag("Floor"));
         if (hit.collider != null && hit.collider.CompareTag("Floor"))
         {
             // Snaps the player onto the floor top plus safeOffset each physics step, so there is

@@ -67,6 +67,9 @@ public class SceneTransition : MonoBehaviour
 
     private IEnumerator TransitionScene(int targetIndex)
     {
+        // Re-entering a boundary during the fade starts no second transition; OnSceneLoaded's
+        // brief immunity clears this.
+        ignoreTriggers = true;
         // The fade must finish before loading, or the cut would be visible.
         yield return CameraFollow.FadeOut();
         SceneManager.LoadScene(targetIndex);

@@ -59,6 +59,8 @@ public class GameTests
     public void HoldingRightWalksOnTheFloorAndLeftTurnsBack()
     {
         Start();
+        // Not the scene load's 0.1, so the walk's own snap shows.
+        Player.GetComponent<PlayerMovement>().safeOffset = 0.3f;
         float start = Player.position.x;
         Program.Command("right 10");
         Assert.True(Player.position.x > start);
@@ -159,6 +161,13 @@ public class GameTests
         });
         Assert.InRange(ghost.transform.position.x, ghostStart - ghost.travelDistance - 1f, ghostStart - ghost.travelDistance);
         Until("wait 1", () => ghost == null);
+
+        // A ghost that is blocked goes all the same.
+        Start();
+        ghost = Find<GhostJumpscare2D>();
+        ghost.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePositionX;
+        Program.Command("right 32");
+        Until("wait 1", () => ghost == null);
     }
 
     [Fact]
@@ -174,6 +183,12 @@ public class GameTests
         Until("wait 1", () => fade.alpha == 1f);
         Assert.True(enemy.transform.position.x > spawned);
         Assert.True(Player.position.x - enemy.transform.position.x <= enemy.catchDistance);
+
+        // Leaving the zone and coming back spawns no second enemy.
+        Object.Destroy(enemy.gameObject);
+        Program.Command("left 10");
+        Program.Command("right 20");
+        Assert.True(Find<EnemyChaser>() == null);
     }
 
     [Fact]
